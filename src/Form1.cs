@@ -425,14 +425,14 @@ namespace Blocks
         /// </summary>
         private void Form1_Load(object sender, EventArgs e)
         {
-            files = Directory.GetFiles(Path.GetDirectoryName(Application.ExecutablePath) + @"\shapes", "*.png");
+            files = Directory.GetFiles(Path.GetDirectoryName(Application.ExecutablePath) + @"/shapes", "*.png");
             imgRepo = new Image[files.Length];
             for (int i = 0; i < files.Length; i++)
             {
                 imgRepo[i] = Image.FromFile(files[i]);
             }
-            empty = Image.FromFile(Path.GetDirectoryName(Application.ExecutablePath) + @"\assets\empty.png");
-            unique = Image.FromFile(Path.GetDirectoryName(Application.ExecutablePath) + @"\assets\unique.png");
+            empty = Image.FromFile(Path.GetDirectoryName(Application.ExecutablePath) + @"/assets/empty.png");
+            unique = Image.FromFile(Path.GetDirectoryName(Application.ExecutablePath) + @"/assets/unique.png");
             // All drawing goes into this offscreen bitmap, which is then shown through p.Image.
             bmp = new Bitmap(p.Width, p.Height);
             gr = Graphics.FromImage((Image)bmp);
