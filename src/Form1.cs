@@ -455,6 +455,7 @@ namespace Blocks
                         {
                             holded = true;
                             holdedIndex = a;
+                            scc = 0;
                             sx[a] = e.X - 40;
                             sy[a] = e.Y - 40;
                             PicRefresh();
@@ -500,8 +501,8 @@ namespace Blocks
             }
         }
         /// <summary>
-        /// Drops the held shape. It is placed only if the last preview found every cell free;
-        /// otherwise it goes back to its tray slot.
+        /// Drops the held shape. It is placed only if the last preview since it was picked up
+        /// found every cell free; otherwise it goes back to its tray slot.
         /// </summary>
         private void p_MouseUp(object sender, MouseEventArgs e)
         {

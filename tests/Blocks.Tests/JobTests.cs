@@ -122,6 +122,19 @@ namespace Blocks.Tests
         }
 
         [Fact]
+        public void PressAndReleaseInTray_AfterAPlacedShape_LeavesTheShapeUnplaced()
+        {
+            Form1 f = Game.Start("line2h");
+            Game.Drag(f, 0, 0, 0);
+            Game.Mouse(f, "p_MouseDown", 260, 120);
+            Game.Mouse(f, "p_MouseUp", 260, 120);
+            Assert.False(Game.Get<bool[]>(f, "shapeDone")[1]);
+            Assert.Equal(110, Game.Get<int[]>(f, "sy")[1]);
+            Assert.Equal(2, Game.Filled(f));
+            Assert.Equal(2, Game.Get<int>(f, "score"));
+        }
+
+        [Fact]
         public void FullRowAndFullColumn_BothClear_AndEachScores()
         {
             Form1 f = Game.Start("dot");
