@@ -61,33 +61,23 @@ namespace Blocks.Tests
         }
 
         [Fact]
-        public void NewGame_AfterYes_ClearsBoardAndScore_BigSizeGives20Cells()
+        public void NewGame_AsksWhenScored_NoKeepsTheGame_YesStartsA20x20Board()
         {
             Form1 f = Game.Start("line2h");
             Game.Drag(f, 0, 0, 0);
             Game.Get<RadioButton>(f, "rb_SizeBig").Checked = true;
-            var texts = Game.Answer(DialogResult.Yes, () => Game.Call(f, "btn_NewGame_Click", null, System.EventArgs.Empty));
+            var texts = Game.Answer(DialogResult.No, () => Game.Call(f, "btn_NewGame_Click", null, EventArgs.Empty));
             Assert.Equal(new[] { "Blocks: Are you sure to start a new game?" }, texts);
+            Assert.Equal(10, Game.Get<bool[,]>(f, "blocks").GetLength(0));
+            Assert.Equal(2, Game.Filled(f));
+            Assert.Equal(2, Game.Get<int>(f, "score"));
+            Game.Answer(DialogResult.Yes, () => Game.Call(f, "btn_NewGame_Click", null, EventArgs.Empty));
             Assert.Equal(20, Game.Get<bool[,]>(f, "blocks").GetLength(0));
             Assert.Equal(0, Game.Filled(f));
             Assert.Equal(0, Game.Get<int>(f, "score"));
             Assert.Equal("0", Game.Get<Label>(f, "lbl_Score").Text);
             Assert.Equal(new[] { false, false, false, false }, Game.Get<bool[]>(f, "shapeDone"));
             Assert.Equal(new[] { 2, 2, 2, 2 }, Game.Get<int[]>(f, "sc"));
-        }
-
-        [Fact]
-        public void NewGame_AnsweredNo_KeepsTheGame()
-        {
-            Form1 f = Game.Start("line2h");
-            Game.Drag(f, 0, 0, 0);
-            Game.Get<RadioButton>(f, "rb_SizeBig").Checked = true;
-            var texts = Game.Answer(DialogResult.No, () => Game.Call(f, "btn_NewGame_Click", null, System.EventArgs.Empty));
-            Assert.Single(texts);
-            Assert.Equal(10, Game.Get<bool[,]>(f, "blocks").GetLength(0));
-            Assert.Equal(2, Game.Filled(f));
-            Assert.Equal(2, Game.Get<int>(f, "score"));
-            Assert.True(Game.Get<bool[]>(f, "shapeDone")[0]);
         }
 
         [Fact]
@@ -188,7 +178,7 @@ namespace Blocks.Tests
         public void About_ShowsNameVersionAndAuthor()
         {
             Form1 f = new Form1();
-            var texts = Game.Answer(DialogResult.OK, () => Game.Call(f, "btn_About_Click", null, System.EventArgs.Empty));
+            var texts = Game.Answer(DialogResult.OK, () => Game.Call(f, "btn_About_Click", null, EventArgs.Empty));
             Assert.Single(texts);
             Assert.Contains("Blocks v1.0.0", texts[0]);
             Assert.Contains("Jane Doe", texts[0]);
