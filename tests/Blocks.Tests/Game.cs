@@ -26,7 +26,8 @@ namespace Blocks.Tests
             Set(f, "imgRepo", new Image[] { Image.FromFile(dir + "/shapes/" + shape + ".png") });
             Set(f, "empty", Image.FromFile(dir + "/assets/empty.png"));
             Set(f, "unique", Image.FromFile(dir + "/assets/unique.png"));
-            Bitmap bmp = new Bitmap(600, 401);
+            PictureBox p = Get<PictureBox>(f, "p");
+            Bitmap bmp = new Bitmap(p.Width, p.Height);
             Set(f, "bmp", bmp);
             Set(f, "gr", Graphics.FromImage(bmp));
             Call(f, "NewGame");
