@@ -337,13 +337,13 @@ namespace Blocks
             // Board
             gr.DrawRectangle(pencil, 0, 0, tw, tw);
             // Position
+            scc = 0;
             if (sx[holdedIndex] > 0 && sx[holdedIndex] < tw)
             {
                 if (sy[holdedIndex] > 0 && sy[holdedIndex] < tw)
                 {
                     indiceI = sx[holdedIndex] / 20;
                     indiceJ = sy[holdedIndex] / 20;
-                    scc = 0;
                     for (int l = 0; l < 4; l++)
                     {
                         if (indiceI + l < (tw / 20))
@@ -455,7 +455,6 @@ namespace Blocks
                         {
                             holded = true;
                             holdedIndex = a;
-                            scc = 0;
                             sx[a] = e.X - 40;
                             sy[a] = e.Y - 40;
                             PicRefresh();
@@ -501,8 +500,8 @@ namespace Blocks
             }
         }
         /// <summary>
-        /// Drops the held shape. It is placed only if the last preview since it was picked up
-        /// found every cell free; otherwise it goes back to its tray slot.
+        /// Drops the held shape. It is placed only if the last redraw previewed it on free cells;
+        /// otherwise it goes back to its tray slot.
         /// </summary>
         private void p_MouseUp(object sender, MouseEventArgs e)
         {

@@ -104,9 +104,14 @@ namespace Blocks.Tests
             Game.Get<bool[,]>(f, "blocks")[4, 1] = true;
             Game.Drag(f, 2, 0, 4);
             Game.Drag(f, 2, 9, 6);
+            Game.Mouse(f, "p_MouseDown", 260, 320);
+            Game.Mouse(f, "p_MouseMove", 2 * 20 + 45, 2 * 20 + 45);
+            Game.Mouse(f, "p_MouseMove", 250, 2 * 20 + 45);
+            Game.Mouse(f, "p_MouseUp", 250, 2 * 20 + 45);
             Assert.Equal(new[] { 250, 250, 250, 250 }, Game.Get<int[]>(f, "sx"));
             Assert.Equal(210, Game.Get<int[]>(f, "sy")[2]);
             Assert.False(Game.Get<bool[]>(f, "shapeDone")[2]);
+            Assert.False(Game.Get<bool[]>(f, "shapeDone")[3]);
             Assert.Equal(1, Game.Filled(f));
             Assert.Equal(0, Game.Get<int>(f, "score"));
         }
