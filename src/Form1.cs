@@ -130,7 +130,7 @@ namespace Blocks
                     }
                 }
             }
-            p.Image = (Image)bmp;
+            p.Image = bmp;
             PicRefresh();
             // A fresh deal can already be unplayable on a crowded board, so the game-over check
             // runs here as well.
@@ -201,7 +201,7 @@ namespace Blocks
                         }
                     }
                 }
-                p.Image = (Image)bmp;
+                p.Image = bmp;
                 Application.DoEvents();
                 // Pushes the yellow highlight to the screen and holds it for 800 ms before the
                 // board is redrawn.
@@ -222,7 +222,7 @@ namespace Blocks
                         }
                     }
                 }
-                p.Image = (Image)bmp;
+                p.Image = bmp;
                 Application.DoEvents();
                 System.Threading.Thread.Sleep(800);
                 // Increment Score
@@ -407,7 +407,7 @@ namespace Blocks
                     }
                 }
             }
-            p.Image = (Image)bmp;
+            p.Image = bmp;
         }
 
         private void btn_About_Click(object sender, EventArgs e)
@@ -435,7 +435,7 @@ namespace Blocks
             unique = Image.FromFile(Path.GetDirectoryName(Application.ExecutablePath) + @"/assets/unique.png");
             // All drawing goes into this offscreen bitmap, which is then shown through p.Image.
             bmp = new Bitmap(p.Width, p.Height);
-            gr = Graphics.FromImage((Image)bmp);
+            gr = Graphics.FromImage(bmp);
             NewGame();
         }
 
