@@ -332,7 +332,6 @@ namespace Blocks
         /// </summary>
         private void PicRefresh()
         {
-            bool ac = true;
             gr.Clear(Color.Black);
             // Board
             gr.DrawRectangle(pencil, 0, 0, tw, tw);
@@ -400,10 +399,9 @@ namespace Blocks
             {
                 for (int j = 0; j < tsc; j++)
                 {
-                    bool bl = blocks[i, j];
-                    if (bl == ac)
+                    if (blocks[i, j])
                     {
-                        gr.DrawImage(unique, (tx[j]), (ty[i]), 19, 19);
+                        gr.DrawImage(unique, tx[j], ty[i], 19, 19);
                     }
                 }
             }
