@@ -345,11 +345,11 @@ namespace Blocks
                     indiceJ = sy[holdedIndex] / 20;
                     for (int l = 0; l < 4; l++)
                     {
-                        if (indiceI + l < (tw / 20))
+                        if (indiceI + l < tsc)
                         {
                             for (int m = 0; m < 4; m++)
                             {
-                                if (indiceJ + m < (tw / 20))
+                                if (indiceJ + m < tsc)
                                 {
                                     if (sb[holdedIndex, l, m])
                                     {
