@@ -12,7 +12,7 @@ namespace Blocks
         // Variables
         string s = Environment.NewLine;
         /// <summary>
-        /// Board grid lines and the outer border of the board.
+        /// The outer border of the board.
         /// </summary>
         Pen pencil = new Pen(Color.FromArgb(255, 255, 255), 2);
         Pen penSP = new Pen(Color.FromArgb(192, 192, 192), 1);
